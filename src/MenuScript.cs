@@ -50,6 +50,8 @@ public class MenuScript : MonoBehaviour {
 					if(!connectStarted){
 						ActiveAnimation.Play(connectAnimation, "Window - Forward", AnimationOrTween.Direction.Reverse, AnimationOrTween.EnableCondition.EnableThenPlay, AnimationOrTween.DisableCondition.DisableAfterReverse);
 						MessageScript.instance.AddMessage("Connection Failed!");
+						// Reported once, until Connect runs again.
+						connectStarted = true;
 					}
 				}
 				break;
