@@ -60,12 +60,14 @@ public class JobTests {
 
 	[Fact]
 	public void LastPlayerLeftWinsOnEveryPhoneAndTheMessageStays () {
-		string shown = Phones.Run(Room + "A start\nwait 2\nB tilt 0 1 0\nwait 60\nA show\nB show\nwait 300\nA show\n");
+		string shown = Phones.Run(Room + "A start\nwait 2\nB tilt 0 1 0\nwait 60\nA show\nB show\nwait 300\nA show\nA start\nwait 30\nA show\n");
 		Assert.Contains("A: message \"Ann Wins!\" alpha 1.00 | panel game | start on | me 0.00 1.00 0.00 | sounds bell,victory |", shown);
 		Assert.Contains("A: box \"Bob\" at 60 colour 0.50 0.50 0.50", shown);
 		Assert.Contains("B: message \"Ann Wins!\" alpha 1.00 | panel game | start off | me 1.00 0.23 0.00 | sounds bell,buzzer |", shown);
 		Assert.Contains("B: box \"Ann\" at 60 colour 0.00 1.00 0.00", shown);
 		Assert.Contains("A: message \"Ann Wins!\" alpha 1.00 | panel game | start on | me 0.00 1.00 0.00 | sounds - |", shown);
+		// The next round goes on: Bob's level from the last round does not end it at once.
+		Assert.Contains("A: message \"Ann Wins!\" alpha 0.60 | panel game | start off | me 0.00 1.00 0.00 | sounds bell |", shown);
 	}
 
 	[Fact]
