@@ -21,18 +21,14 @@ namespace UnityEngine {
 			return GameObject.scene.Where(g => g.activeInHierarchy).SelectMany(g => g.components).FirstOrDefault(type.IsInstanceOfType);
 		}
 
+		// Only game objects are destroyed here, with their components and children.
 		public static void Destroy (Object obj) {
-			if (obj is GameObject g) {
-				g.parent?.children.Remove(g);
-				foreach (GameObject x in g.Tree().ToList()) {
-					GameObject.scene.Remove(x);
-					x.destroyed = true;
-					x.components.ForEach(c => c.destroyed = true);
-				}
-			}
-			else if (obj is Component c) {
-				c.gameObject.components.Remove(c);
-				c.destroyed = true;
+			GameObject g = (GameObject)obj;
+			g.parent?.children.Remove(g);
+			foreach (GameObject x in g.Tree().ToList()) {
+				GameObject.scene.Remove(x);
+				x.destroyed = true;
+				x.components.ForEach(c => c.destroyed = true);
 			}
 		}
 
