@@ -28,7 +28,7 @@ public class MenuScript : MonoBehaviour {
 		PhotonNetwork.automaticallySyncScene = true;
 		
 		// Keeps the display on, since play can go long stretches without a touch.
-		Screen.sleepTimeout = (int)SleepTimeout.NeverSleep;
+		Screen.sleepTimeout = SleepTimeout.NeverSleep;
 		
 		ActiveAnimation a = ActiveAnimation.Play(connectAnimation, "Window - Forward", AnimationOrTween.Direction.Forward, AnimationOrTween.EnableCondition.EnableThenPlay, AnimationOrTween.DisableCondition.DoNotDisable);
 		a.eventReceiver = this.gameObject;
