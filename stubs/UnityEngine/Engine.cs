@@ -1,4 +1,4 @@
-// Stand-in for the Unity engine: a scene of objects and components, frames, time, input and the phone's device calls.
+// Stand-in for the Unity engine: a scene of objects and components, and the frames that run them.
 using System.Collections.Generic;
 using System.Linq;
 using System.Reflection;
