@@ -74,9 +74,9 @@ public class MenuScript : MonoBehaviour {
 	//called by animation to attempt connection to the Photon Servers
 	public void Connect(){
 		PhotonNetwork.automaticallySyncScene = true;
-		// Connects only from a fresh peer, so calling Connect again does not open a second
-		// connection. Clients with a different version string are kept apart.
-		if(PhotonNetwork.connectionStateDetailed == PeerState.PeerCreated){
+		// Connects only from a fresh or disconnected peer, so calling Connect again does not open a
+		// second connection. Clients with a different version string are kept apart.
+		if(PhotonNetwork.connectionStateDetailed == PeerState.PeerCreated || PhotonNetwork.connectionStateDetailed == PeerState.Disconnected){
 			PhotonNetwork.ConnectUsingSettings("2.0");
 		}
 		if (string.IsNullOrEmpty(PhotonNetwork.playerName))

@@ -12,7 +12,7 @@ namespace Photon {
 
 public enum PhotonTargets { All }
 
-public enum PeerState { PeerCreated, Connecting, Connected }
+public enum PeerState { PeerCreated, Connecting, Connected, Disconnected }
 
 public class TypedLobby {}
 
@@ -77,7 +77,8 @@ public static class PhotonNetwork {
 	public static PhotonPlayer player { get { return new PhotonPlayer(id); } }
 	public static PhotonPlayer[] playerList { get { return players.Select(p => new PhotonPlayer(p)).ToArray(); } }
 	public static bool isMasterClient { get { return player.isMasterClient; } }
-	public static PeerState connectionStateDetailed { get { return connected ? PeerState.Connected : connecting ? PeerState.Connecting : PeerState.PeerCreated; } }
+	// A peer that has tried to connect is Disconnected, not PeerCreated, once it is neither connected nor connecting.
+	public static PeerState connectionStateDetailed { get { return connected ? PeerState.Connected : connecting ? PeerState.Connecting : Object.FindObjectOfType(typeof(Handler)) == null ? PeerState.PeerCreated : PeerState.Disconnected; } }
 
 	public static void ConnectUsingSettings (string gameVersion) {
 		connecting = true;
