@@ -292,6 +292,7 @@ public class GameScript : Photon.MonoBehaviour {
 			// This player's networked objects are destroyed before leaving the room. Offline play
 			// never touches Photon.
 			if(PhotonNetwork.connected && !playOffline){PhotonNetwork.DestroyPlayerObjects(PhotonNetwork.player);PhotonNetwork.LeaveRoom();}
+			playOffline = false;
 			playerList.Clear();
 			for(int i = 0; i < playerBoxList.Count; i++){
 				Destroy(playerBoxList[i].gameObject);
@@ -337,6 +338,8 @@ public class GameScript : Photon.MonoBehaviour {
 		gameState = 2;
 		gameOver = false;
 		dangerLevel = 0;
+		// The last round's peak would hide smaller jolts in this one.
+		myAccel = Vector3.zero;
 		dangerTimer = 0;
 		for(int i = 0; i < playerList.Count; i++){
 			if(playerList[i] != null){

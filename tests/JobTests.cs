@@ -37,9 +37,11 @@ public class JobTests {
 
 	[Fact]
 	public void OfflineRoundRunsAloneAndAKnockOutTurnsStartOn () {
-		string shown = Phones.Run("A offline\nwait 1\nA start\nA tilt 0 1 0\nwait 2\nA show\nwait 300\nA show\n");
+		string shown = Phones.Run("A offline\nwait 1\nA start\nA tilt 0 1 0\nwait 2\nA show\nwait 300\nA show\nA start\nwait 2\nA tilt 0 0.2 0\nwait 2\nA show\n");
 		Assert.Contains("| panel game | start on | me 1.00 0.01 0.00 | sounds bell,buzzer | vibrations 1", shown);
 		Assert.Contains("| panel game | start on | me 0.50 0.50 0.50 | sounds - |", shown);
+		// The next round starts from a calm meter, so a smaller jolt warns.
+		Assert.Contains("| panel game | start off | me 1.00 0.10 0.00 | sounds bell | vibrations 1", shown);
 	}
 
 	[Fact]
@@ -95,9 +97,11 @@ public class JobTests {
 
 	[Fact]
 	public void BackQuitsOutsideAGameAndLeavesAnOfflineGame () {
-		string shown = Phones.Run("A name Ann\nwait 1\nA back\nwait 1\nA show\nB offline\nwait 1\nB back\nwait 1\nB show\n");
+		string shown = Phones.Run("A name Ann\nwait 1\nA back\nwait 1\nA show\nB offline\nwait 1\nB back\nwait 1\nB show\nC name Cat\nwait 10\nB host r1\nwait 2\nC join r1\nwait 10\nB start\nwait 2\nC show\n");
 		Assert.Contains("A: message \"\" alpha 1.00 | panel menu | start on | me 0.00 1.00 0.00 | sounds - | vibrations 0 | quit yes", shown);
 		Assert.Contains("B: message \"\" alpha 0.98 | panel menu | start on | me 0.00 1.00 0.00 | sounds - | vibrations 0 | quit no", shown);
+		// After offline play, a hosted round starts on the other phones too.
+		Assert.Contains("C: message \"Connect\" alpha 1.00 | panel game | start off | me 0.00 1.00 0.00 | sounds bell |", shown);
 	}
 
 	[Fact]
